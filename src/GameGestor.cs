@@ -463,7 +463,7 @@ public class GameGestor : MonoBehaviour {
     void ReturnToMain()
     {
         Vocal.CaricamentoScenaClips();
-        StartCoroutine(CaricamentoScena("MainMenuLevelSG_" + ((SpaceEncounter_global.language == LanguageEnum.ENG) ? "ENG" : "ITA")));
+        StartCoroutine(CaricamentoScena("MainMenuLevelSG_" + ((SpaceEncounter_global.language == Language.Inglese) ? "ENG" : "ITA")));
     }
 
     void GoToNextMission()

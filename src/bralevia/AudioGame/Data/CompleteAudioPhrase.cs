@@ -151,7 +151,7 @@ namespace bralevia.AudioGame.Data
         /// </summary>
         /// <param name="obj">L'oggetto con cui confrontarsi</param>
         /// <returns>Il metodo ritorna sempre -1</returns>
-        public Int32 CompareTo(Object obj)
+        public Int32 CompareTo(System.Object obj)
         {
             // Does not compare anything; it always returns -1.
             if (obj.GetType() == typeof(CompleteAudioPhrase)) {
