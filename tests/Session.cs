@@ -72,7 +72,7 @@ public abstract class Session : IDisposable
         int since = Mark();
         for (float waited = 0f; !Printed.Substring(since).Contains(text); waited += 0.1f)
         {
-            Assert.True(waited < maxSeconds, text + " not printed within " + maxSeconds + " s");
+            Assert.True(waited < maxSeconds, text + " not printed within " + maxSeconds + " s, after:\n" + Printed.Substring(Math.Max(since, Printed.Length - 3000)));
             Play("wait 0.1");
         }
     }
@@ -86,11 +86,11 @@ public abstract class Session : IDisposable
         Host.LoadScene("GameLevelSG");
     }
 
-    /// <summary>Through the level's intro: enter after the start confirmation, then play begins.</summary>
+    /// <summary>Through the level's intro: enter once the start confirmation and its pause end, then play begins.</summary>
     protected void BeginPlay()
     {
         WaitFor("ConfirmStartMission0_0");
-        Play("wait 1.2", "enter");
+        Play("wait 2.4", "enter");
         WaitFor("Spawnato nemico");
     }
 
