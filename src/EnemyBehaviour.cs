@@ -8,23 +8,15 @@ using UnityEngine;
 /// </summary>
 public class EnemyBehaviour : MonoBehaviour
 {
-    public int id;
-
     public float Life;
-    float Velocity;
-    int Value;
     bool isLast;
+    EnemyLoadedData enemyData;
 
     public WeaponBehaviour weapon;
 
     public AudioSource audioMove;
     public AudioSource audioChangeMove;
     public AudioSource audioExplosion;
-
-    AudioClip SoundMove;
-    AudioClip SoundChangeMove;
-    AudioClip SoundHit;
-    AudioClip SoundExplosion;
 
     Vector3[] waypoints;
     int actualWaypoint;
@@ -52,7 +44,7 @@ public class EnemyBehaviour : MonoBehaviour
         if (!audioMove.isPlaying)
             audioMove.Play();
 
-        transform.position = Vector3.MoveTowards(transform.position, waypoints[actualWaypoint], Velocity * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, waypoints[actualWaypoint], enemyData.Velocity * Time.deltaTime);
 
         //Arrivato al waypoint passo al successivo, dopo l'ultimo il nemico è fuggito
         if (Vector3.Distance(transform.position, waypoints[actualWaypoint]) == 0f)
@@ -104,7 +96,7 @@ public class EnemyBehaviour : MonoBehaviour
                 else
                 {
                     gameg.Vocal.PlayVoice_NemicoColpito();
-                    audioExplosion.PlayOneShot(SoundHit);
+                    audioExplosion.PlayOneShot(enemyData.SoundHit);
                 }
             }
         }
@@ -112,9 +104,9 @@ public class EnemyBehaviour : MonoBehaviour
 
     void NemicoDistrutto()
     {
-        gameg.EnemyDestroyed(Value, isLast);
+        gameg.EnemyDestroyed(enemyData.Value, isLast);
         gameg.Vocal.PlayVoice_DistruzioneNemico();
-        audioExplosion.PlayOneShot(SoundExplosion);
+        audioExplosion.PlayOneShot(enemyData.SoundExplosion);
         RimuoviNemico();
     }
 
@@ -133,21 +125,14 @@ public class EnemyBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies the kind's values; isLast is copied now, since the spawner rewrites it on the shared
-    /// data for every spawn.
+    /// The kind's data is shared by every enemy of the kind: Life and isLast are copied now, since
+    /// hits change the one and the spawner rewrites the other for every spawn.
     /// </summary>
     public void SetEnemyData(EnemyLoadedData data)
     {
-        id = data.id;
+        enemyData = data;
         Life = data.Life;
-        Velocity = data.Velocity;
-        Value = data.Value;
         isLast = data.isLast;
-        //Audio files
-        SoundMove = data.SoundMove;
-        SoundChangeMove = data.SoundChangeMove;
-        SoundHit = data.SoundHit;
-        SoundExplosion = data.SoundExplosion;
     }
 
     /// <summary>
@@ -166,12 +151,12 @@ public class EnemyBehaviour : MonoBehaviour
     //bisogna chiamarla dopo SetEnemyData e dopo aver assegnato le audiosources e l'arma
     public void SetEnemyAudioSource()
     {
-        audioMove.clip = SoundMove;
+        audioMove.clip = enemyData.SoundMove;
         audioMove.playOnAwake = false;
         audioMove.loop = true;
         audioMove.volume = 0.1f;
 
-        audioChangeMove.clip = SoundChangeMove;
+        audioChangeMove.clip = enemyData.SoundChangeMove;
         audioChangeMove.playOnAwake = false;
         audioChangeMove.loop = false;
 

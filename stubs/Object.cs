@@ -70,8 +70,6 @@ namespace UnityEngine
             return Host.objects.Where(o => !o.destroyed && o.activeInHierarchy)
                 .SelectMany(o => o.components).OfType<T>().FirstOrDefault(c => !c.destroyed);
         }
-
-        public override string ToString() => name + " (" + GetType().Name + ")";
     }
 
     public class GameObject : Object
