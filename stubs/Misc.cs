@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type type) =>
                 type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    .Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)))
                     .Cast<MemberInfo>().ToList();
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
