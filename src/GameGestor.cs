@@ -279,8 +279,9 @@ public class GameGestor : MonoBehaviour {
         switch (MenuInputGestor())
         {
             case 2:
-                // After a loss, confirm does nothing; only back (5) leaves.
-                if (isWin)
+                // After a loss, or after the mode's last level, confirm does nothing; only back (5)
+                // leaves.
+                if (isWin && !isLastOfGamemode(nextLevelID))
                 {
                     inputFreezed = true;
                     SaveCreator();

@@ -145,8 +145,7 @@ public class VocalGestorGame : MonoBehaviour
     }
     /// <summary>
     /// Called every frame while isPlayingComplex is true. It starts the next clip only once the
-    /// voice source is silent. A null entry in the list, such as a missing resource, stays at the
-    /// same index and replays one second of silence forever, because actualClip is not advanced.
+    /// voice source is silent. A null entry in the list, such as a missing resource, is passed over.
     /// </summary>
     public void PlayComplexAudio()
     {
@@ -164,6 +163,7 @@ public class VocalGestorGame : MonoBehaviour
                 }else{
                     sourceVocePlayer.clip = null;
                     sourceVocePlayer.PlayDelayed(1.0f);
+                    actualClip++;
                 }
                 
             }else

@@ -131,11 +131,11 @@ public class VocalGestorMainMenu : MonoBehaviour
                 }
                 else
                 {
-                    // A null entry (a clip that failed to load) plays silence for one second;
-                    // actualClip is not advanced, so the same null entry is hit again on the next
-                    // idle frame.
+                    // A null entry (a clip that failed to load) is passed over, so the phrase
+                    // still ends.
                     sourceMenu.clip = null;
                     sourceMenu.PlayDelayed(1f);
+                    ++actualClip;
                 }
             }
             else
@@ -398,12 +398,15 @@ public class VocalGestorMainMenu : MonoBehaviour
         {
             Debug.LogError("ERRORE: Indice navicella del giocatore non interno all'array delle clip audio (INDEX:" + index + ")");
             // The fallback describes the first player ship and the stats of its weapon; this needs
-            // PlayerShips.Players to be non-empty.
+            // PlayerShips.Players to be non-empty. With no ship names loaded, nothing is described.
             int shipVel = gestor.SelPotenzaPlayerShips("velocity", gestor.PlayerShips.Players[0].Velocity);
             int shipScudi = gestor.SelPotenzaPlayerShips("shields", gestor.PlayerShips.Players[0].Life);
             int shipPArmi = gestor.SelPotenzaPlayerShips("powerw", gestor.weapons[gestor.PlayerShips.Players[0].Weapon].damage);
             int shipRArmi = gestor.SelPotenzaPlayerShips("rateow", gestor.weapons[gestor.PlayerShips.Players[0].Weapon].rateo);
-            PlayShipname(0, shipVel, shipScudi, shipPArmi, shipRArmi);
+            if (ShipsName.Length > 0)
+            {
+                PlayShipname(0, shipVel, shipScudi, shipPArmi, shipRArmi);
+            }
         }
     }
 
