@@ -81,10 +81,9 @@ public class BulletBehaviour : MonoBehaviour
     public void BulletDeactivated()
     {
         Target = null;
-        // destroyTime already holds an absolute time, so adding Time.time again pushes the
-        // deadline far into the future; the same holds for the collider time.
-        destroyTime = Time.time + destroyTime; //calcolo autodistruzione a tempo
-        activateCollsionTime = Time.time + activateCollsionTime; //Calcolo attivazione della collisione
+        // Both timers start again from now, with the delays that Awake started from.
+        destroyTime = Time.time + 3f; //calcolo autodistruzione a tempo
+        activateCollsionTime = Time.time + 0.1f; //Calcolo attivazione della collisione
         // Later, the Update check can add a new collider once the collider time passes.
         Destroy(c); //distrugggio attuale collider
     }

@@ -310,8 +310,8 @@ public class PlayerBehaviour : MonoBehaviour
                     { 
                         Debug.LogWarning("COLPO NEMICO EVITATO");
                         toRemove.Add(proietiile);
-                        // Releases the bullet's homing target and drops its collider, so the
-                        // bullet flies on straight and cannot hit.
+                        // Releases the bullet's homing target, so the bullet flies on straight
+                        // instead of following the ship.
                         proietiile.BulletDeactivated();
                         //Vocal
                         vocal.PlayerVoice_ColpoNemicoSchivato();

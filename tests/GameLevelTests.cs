@@ -121,8 +121,14 @@ public class GameLevelTests : Session
 
         // The next enemy's first shot: leaving its band dodges it.
         WaitFor("Spawnato nemico n°2", 10f);
-        Play("right 0.5", "wait 3");
+        Play("right 0.5");
         Assert.Contains("COLPO NEMICO EVITATO", Printed);
+        // The dodged shot gets its collider back a moment later and is gone three seconds after the dodge.
+        BulletBehaviour dodged = Find<BulletBehaviour>();
+        Play("wait 0.2");
+        Assert.NotNull(dodged.GetComponent<BoxCollider>());
+        Play("wait 2.8");
+        Assert.True(dodged == null);
         Assert.Contains("ColpoEvitatoPlayer0_0", Heard());
         Assert.Equal(5f / 8f, game.LifeBar.fillAmount, 3);
     }
@@ -245,7 +251,10 @@ public class GameLevelTests : Session
         Assert.DoesNotContain("ReturnToMainMenuSave0_0", Heard(end));
 
         string saved = PlayerPrefs.GetString("GamemodeSave1");
-        Play("wait 1.2", "esc", "wait 4");
+        // There is no next mission: enter does nothing, esc leaves.
+        Play("wait 1.2", "enter", "wait 4");
+        Assert.Null(Find<MenuGestor>());
+        Play("esc", "wait 4");
         Assert.NotNull(Find<MenuGestor>());
         Assert.Equal(saved, PlayerPrefs.GetString("GamemodeSave1"));
     }
