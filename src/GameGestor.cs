@@ -111,11 +111,9 @@ public class GameGestor : MonoBehaviour {
         // is cleared.
         if (!inputFreezed)
         {
-            // RightArrow uses GetKey instead of GetKeyUp, so holding it reports 1 on every frame,
-            // not once per press.
             if (
                     (Input.GetKeyUp(KeyCode.Tab)) ||
-                    (Input.GetKey(KeyCode.RightArrow)) ||
+                    (Input.GetKeyUp(KeyCode.RightArrow)) ||
                     (Input.GetKeyUp(KeyCode.JoystickButton5))
                ) menuInput = 1;
 

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -185,6 +187,8 @@ public class GameLevelTests : Session
         BeginPlay();
         EnemyBehaviour enemy = Find<EnemyBehaviour>();
         int pause = Mark();
+        // Esc pauses while the right arrow is still held.
+        ((HashSet<KeyCode>)typeof(Input).GetField("held", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(KeyCode.RightArrow);
         Play("esc");
         WaitFor("PauseIntroSave0_0", 3f);
         AssertHeard(pause, "Pause", "PauseIntroSave0_0");
