@@ -526,6 +526,9 @@ public class VocalGestorGame : MonoBehaviour
                     //Prelevo la prima cifra e la moltiplico per 100 mila e mi restituisce il totale in foratto intero, viene successivamente sottratto in caso vi siano altri numeri dopo
                     n-=(int)(int.Parse(str[0] + string.Empty)*Mathf.Pow(10f,strLen-1));
                     Debug.Log(n);
+                    //Senza migliaia da dire, le mila seguono le centinaia di migliaia
+                    if(n < 1000)
+                        acs.Add(getNumberClip("Mila"));
                     if(n != 0)
                         foreach(AudioClip ac in NumberGestor(n))
                             acs.Add(ac);
@@ -558,6 +561,9 @@ public class VocalGestorGame : MonoBehaviour
                             n-=(int)(int.Parse(str[0] + string.Empty)*Mathf.Pow(10f,strLen-1));
                         }
                     }
+                    //Senza migliaia da dire, le mila seguono le decine di migliaia
+                    if(str[0] != '1' && n < 1000)
+                        acs.Add(getNumberClip("Mila"));
 
                     if(n != 0)
                         foreach(AudioClip ac in NumberGestor(n))

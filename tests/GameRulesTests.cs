@@ -57,7 +57,10 @@ public class GameRulesTests : Session
     [InlineData(2500, new[] { "2", "Mila", "5", "100" })]
     [InlineData(12345, new[] { "12", "Mila", "3", "100", "40", "5" })]
     [InlineData(25000, new[] { "20", "5", "Mila" })]
+    [InlineData(20000, new[] { "20", "Mila" })]
+    [InlineData(30500, new[] { "30", "Mila", "5", "100" })]
     [InlineData(345000, new[] { "3", "100", "40", "5", "Mila" })]
+    [InlineData(300500, new[] { "3", "100", "Mila", "5", "100" })]
     [InlineData(1234567, new[] { "OverMilion" })]
     public void NumbersAreSpokenInNumberClips(int number, string[] words)
     {
