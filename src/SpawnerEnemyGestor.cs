@@ -128,7 +128,7 @@ public class SpawnerEnemyGestor : MonoBehaviour {
             if(currentEnemy < waves[currentWave].Enemies.Length) {
                 if(Time.time > waves[currentWave].Enemies[currentEnemy].deltaTimeSpawn + PrevEnemyT &&
                    gameg.nNemiciOnScreen < enemiesData[waves[currentWave].Enemies[currentEnemy].id].NmaxInScreen) {
-                    if (enemiesData[waves[currentWave].Enemies[currentEnemy].id].isLast)
+                    if (waves[currentWave].Enemies[currentEnemy].isLast)
                     {
                         gameg.LastEnemySpawned();
                     }
