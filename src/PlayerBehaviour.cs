@@ -104,9 +104,9 @@ public class PlayerBehaviour : MonoBehaviour
 
     private void InclinaNave(float x)
     {
-        // Only the roll (z) changes; full input tilts toward -x * maxInclin, e.g. -15 degrees for
-        // x = 1.
-        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,Mathf.Lerp(transform.rotation.z,-x*maxInclin,angVelocity));
+        // Only the roll (z) changes, easing from the current roll; full input tilts toward
+        // -x * maxInclin, e.g. -15 degrees for x = 1.
+        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,Mathf.LerpAngle(transform.rotation.eulerAngles.z,-x*maxInclin,angVelocity));
     }
 
     private void UpdateMoveVariables(float x)

@@ -97,6 +97,8 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
+        // The shorter way round: from 350 toward -15 goes down through 345.
+        public static float LerpAngle(float a, float b, float t) => Lerp(a, a + (((b - a) % 360f + 540f) % 360f - 180f), t);
     }
 
     public static class Random
