@@ -363,8 +363,7 @@ public class LevelBuilder : MonoBehaviour
                 }
             }
         }catch (Exception e){
-            // This logs the LevelData object, not the id that was passed in.
-            Debug.LogErrorFormat("Errore nella ricerca del livello successivo (livello attuale: {0})", actualLevel);
+            Debug.LogErrorFormat("Errore nella ricerca del livello successivo (livello attuale: {0})", actualLevelID);
         }
         return nextLevelIDFind;
     }

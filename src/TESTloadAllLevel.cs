@@ -23,8 +23,7 @@ public class TESTloadAllLevel : MonoBehaviour {
         }
         int index = 0;
         foreach(LevelData level in allLevelsData) {
-            // Assumes every level has at least one name and a Waves array; a failed load returns
-            // an empty LevelData and this line throws.
+            // A failed load returns a level with one empty name and no waves.
             Debug.LogFormat("Level N° {0}, id: {1}, name: {2}, n waves: {3}", index, level.id, level.names[0],level.Waves.Length);
             foreach(WaveData wave in level.Waves) {
                 Debug.LogFormat("Wave type: {0}, n° enemies: {1}", wave.wavetype, wave.Enemies.Length);
@@ -71,6 +70,8 @@ public class TESTloadAllLevel : MonoBehaviour {
         // carrying the requested id.
         LevelData result = new LevelData();
         result.id = ActualID;
+        result.names = new string[] { string.Empty };
+        result.Waves = new WaveData[0];
         try
         {
             XmlSerializer s = new XmlSerializer(typeof(LevelData));
@@ -109,7 +110,7 @@ public class TESTloadAllLevel : MonoBehaviour {
     WeaponData[] ReadWeaponsData()
     {
         Debug.Log("Procedo al caricamento dell'array delle armi del gioco");
-        WeaponData[] weaponsData = null;
+        WeaponData[] weaponsData = new WeaponData[0];
         try
         {
             XmlSerializer s = new XmlSerializer(typeof(WeaponCollectorData));
@@ -123,7 +124,7 @@ public class TESTloadAllLevel : MonoBehaviour {
         {
             Debug.LogErrorFormat("Errore nel caricamento dei dati delle armi: " + e.Data + " Problema alla linea: " + e.Source);
         }
-        // Null when loading failed; LoadAllCompleteWeapons then throws on .Length.
+        // Empty when loading failed.
         return weaponsData;
     }
 
@@ -136,10 +137,9 @@ public class TESTloadAllLevel : MonoBehaviour {
         int i = 0;
         foreach (WeaponData weapon in weaponsData)
         {
-            // Unity does not support creating MonoBehaviours with new; such objects are not
-            // attached to any GameObject. The clip and prefab loaded here are not passed on; the
-            // one-argument SetWeaponData loads its own.
-            WeaponBehaviour wB = new WeaponBehaviour();
+            // Each behaviour is put on an object of its own. The clip and prefab loaded here are
+            // not passed on; the one-argument SetWeaponData loads its own.
+            WeaponBehaviour wB = new GameObject().AddComponent<WeaponBehaviour>();
             AudioClip wS = LoadAudioClipResources(weapon.WeaponSound, "Sounds/Shooting/");
             GameObject wPB = LoadPrefabResources("Bullet" + weapon.typeofShot, "Prefabs/Weapons/");
 
