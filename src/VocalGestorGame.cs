@@ -806,6 +806,7 @@ public class VocalGestorGame : MonoBehaviour
         sourceVocePlayer.Stop();
         sourceVocePlayer.clip = null;
         audioClips.Clear();
+        actualClip = 0;
 
         audioClips.Add(pause);
         audioClips.Add(LoadingInProgress);
@@ -819,6 +820,7 @@ public class VocalGestorGame : MonoBehaviour
         sourceVocePlayer.Stop();
         sourceVocePlayer.clip = null;
         audioClips.Clear();
+        actualClip = 0;
 
         audioClips.Add(pause);
         audioClips.Add(readyToHyperSpace);
