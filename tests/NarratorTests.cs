@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using bralevia.AudioGame.Narrator;
@@ -26,6 +27,20 @@ public class NarratorTests : Session
         NarratorExample.RunUntilSilent(narrator);
         Assert.Equal(new[] { "Radar_English", "Enemy_English", "Welcome_English" }, Heard());
         Assert.Contains("    1.00 audio Narrator: Enemy_English", Printed);
+    }
+
+    [Fact]
+    public void QueuedPhraseLivesFiveToTenSecondsByThePriorityOfItsParts()
+    {
+        NarratorManager narrator = Narrator(SystemLanguage.English);
+        narrator.PlayClip(new[] { "alarm", "alarm", "alarm", "alarm", "alarm", "alarm", "alarm" }, 100f);
+        Play("wait 0.1");
+        // Priority 60 from its part: it lives 8 s, so it is still queued when the next phrase comes.
+        narrator.PlayClip("enemy");
+        Play("wait 6");
+        narrator.PlayClip("welcome");
+        NarratorExample.RunUntilSilent(narrator);
+        Assert.Equal(new[] { "Enemy_English", "Welcome_English" }, Heard().Skip(7));
     }
 
     [Fact]

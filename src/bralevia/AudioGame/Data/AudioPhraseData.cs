@@ -117,8 +117,6 @@ namespace bralevia.AudioGame.Data
         /// <returns>Il metodo ritorna il ciclo di vita massimo della frase audio</returns>
         public static float GetLifeTimeByPriority(float priority)
         {
-            // Only out-of-range priorities reach MaxLifeTime; an in-range priority yields at most
-            // minLifeTime.
             if (priority > MaxPriority)
             {
                 return MaxLifeTime;
@@ -128,9 +126,9 @@ namespace bralevia.AudioGame.Data
             {
                 return minLifeTime;
             }
-            // Scales linearly from 0 to minLifeTime, for example priority 50 gives (50/100)*5 =
-            // 2.5 seconds and priority 100 gives 5 seconds.
-            return (priority / MaxPriority) * minLifeTime;
+            // Scales linearly from minLifeTime to MaxLifeTime, for example priority 50 gives
+            // 5 + (50/100)*5 = 7.5 seconds and priority 100 gives 10 seconds.
+            return minLifeTime + (priority - minPriority) / (MaxPriority - minPriority) * (MaxLifeTime - minLifeTime);
         }
     }
 

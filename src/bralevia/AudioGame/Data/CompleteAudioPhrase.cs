@@ -49,8 +49,7 @@ namespace bralevia.AudioGame.Data
             Priority = priority;
             hasCustomPriority = false;
             InsertTime = Time.time;
-            // The lifetime starts at creation; with the default priority 0 it is Time.time + 0, so
-            // the phrase is expired by the next frame.
+            // The lifetime starts at creation.
             MaxLifeTime = Time.time + AudioPhraseData.GetLifeTimeByPriority(Priority);
             clips = new List<AudioClip>();
         }
@@ -140,9 +139,10 @@ namespace bralevia.AudioGame.Data
             // Each added phrase contributes one randomly chosen clip out of its variants.
             clips.Add(phrase.GetSingleClip());
             // Without a custom priority, the complete phrase takes the highest priority of its
-            // parts. The expiry time is not recalculated here.
+            // parts, and its lifetime follows from the insert time.
             if (!hasCustomPriority && phrase.Priority > Priority) {
                 Priority = phrase.Priority;
+                MaxLifeTime = InsertTime + AudioPhraseData.GetLifeTimeByPriority(Priority);
             }
         }
 
