@@ -156,15 +156,18 @@ namespace bralevia.AudioGame.Narrator
         /// </summary>
         private void UpdateAudioSource()
         {
-            if (!source.isPlaying) {
+            // Expired phrases are dropped before one is picked.
+            RemoveExpiredPhrases();
+            if (actualAudioPhrase == null) {
                 if (audioQueque.Count > 0) {
                     PlayAudioPhrase();
                 }
             }
             else {
-                // CompareTo returns -1 when the head has a higher priority than the current
-                // phrase, and only then is the current phrase interrupted. It goes back into the
-                // queue and restarts from its first clip later.
+                // A phrase is being heard, or waits between two of its clips. CompareTo returns -1
+                // when the head has a higher priority than the current phrase, and only then is
+                // the current phrase interrupted. It goes back into the queue and restarts from its
+                // first clip later.
                 if (audioQueque.Count > 0 && audioQueque[0].CompareTo(actualAudioPhrase) == -1) {
                     EnQueque(actualAudioPhrase);
                     PlayAudioPhrase();
@@ -294,7 +297,6 @@ namespace bralevia.AudioGame.Narrator
         private void SortQueque()
         {
             audioQueque.Sort();
-            // Expired phrases are removed only when something new is queued, not while waiting.
             RemoveExpiredPhrases();
         }
 
