@@ -15,6 +15,8 @@ public class BulletBehaviour : MonoBehaviour
 
     Collider c;
 
+    GameGestor gameg;
+
     /// <summary>
     /// Lifetime in seconds; Awake turns it into an absolute Time.time deadline.
     /// </summary>
@@ -28,6 +30,7 @@ public class BulletBehaviour : MonoBehaviour
 
     void Awake()
     {
+        gameg = GameObject.FindGameObjectWithTag("Scripts").GetComponent<GameGestor>();
         destroyTime = Time.time + destroyTime; //calcolo autodistruzione a tempo
         activateCollsionTime = Time.time + activateCollsionTime; //Calcolo attivazione della collisione
     }
@@ -35,6 +38,12 @@ public class BulletBehaviour : MonoBehaviour
 
     void Update()
     {
+        // Bullets stand still while the game is paused.
+        if (gameg.isPause)
+        {
+            return;
+        }
+
         // Hard bounds on z regardless of the timer.
         if (transform.position.z > 100 || transform.position.z < -20)
         { 

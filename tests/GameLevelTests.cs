@@ -186,6 +186,8 @@ public class GameLevelTests : Session
         StartLevel(mode: 0, ship: 1, level: 0);
         BeginPlay();
         EnemyBehaviour enemy = Find<EnemyBehaviour>();
+        WaitFor("COLPO NEMICO IN ARRIVO", 5f);
+        BulletBehaviour shot = Find<BulletBehaviour>();
         int pause = Mark();
         // Esc pauses while the right arrow is still held.
         ((HashSet<KeyCode>)typeof(Input).GetField("held", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Add(KeyCode.RightArrow);
@@ -194,12 +196,16 @@ public class GameLevelTests : Session
         AssertHeard(pause, "Pause", "PauseIntroSave0_0");
         Assert.False(enemy.audioMove.isPlaying);
         float z = enemy.transform.position.z;
+        Vector3 shotAt = shot.transform.position;
         Play("wait 1");
         Assert.Equal(z, enemy.transform.position.z);
+        Assert.Equal(shotAt, shot.transform.position);
+        Assert.Equal(1f, Find<GameGestor>().LifeBar.fillAmount);
 
         Play("wait 1.2", "enter", "wait 0.5");
         Assert.True(enemy.audioMove.isPlaying);
         Assert.True(enemy.transform.position.z < z);
+        Assert.True(shot == null || !shot.transform.position.Equals(shotAt));
     }
 
     [Fact]
