@@ -156,8 +156,6 @@ namespace bralevia.AudioGame.Narrator
         /// </summary>
         private void UpdateAudioSource()
         {
-            // Expired phrases are dropped before one is picked.
-            RemoveExpiredPhrases();
             if (actualAudioPhrase == null) {
                 if (audioQueque.Count > 0) {
                     PlayAudioPhrase();
@@ -209,7 +207,9 @@ namespace bralevia.AudioGame.Narrator
             }
             source.clip = null;
             actualAudioPhrase = null;
-            // Once the phrase ends, the next queued phrase starts if there is one.
+            // Once the phrase ends, the phrases that expired meanwhile are dropped and the next
+            // queued phrase starts if there is one.
+            RemoveExpiredPhrases();
             UpdateAudioSource(); //Verifico se c'è un altra frase da dire in quell'istante
         }
 
