@@ -257,8 +257,8 @@ public class GameGestor : MonoBehaviour {
         isOver = true;
         isWin = false;
         Debug.Log("Livello Fallito!");
-        GameObject[] playerObjs = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach(GameObject enemy in playerObjs)
+        GameObject[] enemyObjs = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach(GameObject enemy in enemyObjs)
         {
             Destroy(enemy);
         }
@@ -480,7 +480,7 @@ public class GameGestor : MonoBehaviour {
     IEnumerator CaricamentoScena(string levelName)
     {
         Debug.LogFormat("Caricamento del livello {0} completato, passo all'altra scena", levelName);
-        async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(levelName);
+        async = SceneManager.LoadSceneAsync(levelName);
         // The scene loads in the background but stays inactive until AllowLoadScene sets
         // allowSceneActivation back to true.
         async.allowSceneActivation = false;
@@ -490,7 +490,7 @@ public class GameGestor : MonoBehaviour {
     IEnumerator CaricamentoScenaHpSp(string levelName)
     {
         Debug.LogFormat("Caricamento del livello {0} completato, passo all'altra scena", levelName);
-        async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(levelName);
+        async = SceneManager.LoadSceneAsync(levelName);
         async.allowSceneActivation = false;
         yield return async;
     }
@@ -500,7 +500,7 @@ public class GameGestor : MonoBehaviour {
     //Creazione del save
     void SaveCreator() {
         Save newSave = new Save();
-        int l = 0;                  // codice dell'ultima missione
+        int idMap = 0;              // codice dell'ultima missione
         int currWave = 0;           // wave attuale
         int currEnemy = 0;          // nemico attuale
         int Punti = 0;              // punti attuali
@@ -531,10 +531,10 @@ public class GameGestor : MonoBehaviour {
         }
         
         // se ho vinto (salvo il codice della prossima missione), altrimenti il codice della missione attuale
-        l = (isOver && isWin) ? nextLevelID : actualSave.Level.id;
+        idMap = (isOver && isWin) ? nextLevelID : actualSave.Level.id;
 
         // setto il salvataggio
-        newSave.SetSave(actualSave.Gamemode, actualSave.Ship, l, currWave, currEnemy, Punti, Distrutti, Fuggiti);
+        newSave.SetSave(actualSave.Gamemode, actualSave.Ship, idMap, currWave, currEnemy, Punti, Distrutti, Fuggiti);
         PlayerPrefs.SetString("GamemodeSave" + actualSave.Gamemode, SaveSerializzator(newSave));
 
 
@@ -551,7 +551,7 @@ public class GameGestor : MonoBehaviour {
     // serializzo il salvataggio
     string SaveSerializzator(Save s)
     {
-        string dataPath = string.Empty;
+        string saveXml = string.Empty;
 
         try
         {
@@ -561,7 +561,7 @@ public class GameGestor : MonoBehaviour {
 
             serializer.Serialize(writer, s);
 
-            dataPath = writer.ToString();
+            saveXml = writer.ToString();
 
         }
         catch (System.Exception e)
@@ -571,7 +571,7 @@ public class GameGestor : MonoBehaviour {
 
         // Returns an empty string if serialization fails, which overwrites the slot just like
         // ResetSave.
-        return dataPath;
+        return saveXml;
 
     }
 

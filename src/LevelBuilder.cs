@@ -100,7 +100,7 @@ public class LevelBuilder : MonoBehaviour
         actualLevel = ReadLevelData(actualLevelSave.Level.id);
 
         //carico la nave scelta dal giocatore
-        int playerID = (int)actualLevelSave.Ship;
+        int playerID = actualLevelSave.Ship;
         playerData = ReadPlayerData(playerID);
 
         //carico tutti i dati degli enemies
@@ -126,7 +126,7 @@ public class LevelBuilder : MonoBehaviour
         //carico il file xml per la gestione dei gradi
         gradiData = LoadAllGradi();
 
-        Debug.Log($"LEVEL BUILDER GAME SE - inizializzato livello " + actualLevelSave.Level.id + ", navicella selezionata dal giocatore: " + playerID);
+        Debug.Log("LEVEL BUILDER GAME SE - inizializzato livello " + actualLevelSave.Level.id + ", navicella selezionata dal giocatore: " + playerID);
     }
 
     /// <summary>
@@ -140,10 +140,7 @@ public class LevelBuilder : MonoBehaviour
             //LETTURA DEI DATI DALL'XML
             XmlSerializer saveContainer = new XmlSerializer(typeof(Save));
 
-            //XML Format
-            string saveString = save;
-
-            saveData = saveContainer.Deserialize(new StringReader(saveString)) as Save;
+            saveData = saveContainer.Deserialize(new StringReader(save)) as Save;
         }catch (Exception e){
             Debug.LogError("ERRORE GRAVE: Errore nel caricamento del salvataggio!");
         }
@@ -250,7 +247,7 @@ public class LevelBuilder : MonoBehaviour
             // caught and the method returns null.
             controlledPlayerData = collection.Players[PlayerID];
 
-            Debug.Log($"Caricamento dei dati del Player eseguito con successo!");
+            Debug.Log("Caricamento dei dati del Player eseguito con successo!");
         }
         catch(Exception e)
         {
@@ -472,7 +469,6 @@ public class LevelBuilder : MonoBehaviour
             spawn.SetSaveData(actualLevelSave.Level.ActualWave, actualLevelSave.Level.ActualEnemy);
         }
 
-        // This must run after SetAllSpawnerData, matching the order of the original calls.
         // nextLevelID is -1 when there is no following level.
         gamegestor.SetGestorData(actualLevel.maxX, actualLevelSave, gradiData, nextLevelID);
 
