@@ -115,10 +115,10 @@ public class PlayerBehaviour : MonoBehaviour
         // same way again also counts as a change.
         if (x != 0)
         {
-            int prevX = (int)Mathf.Sign(x);
-            if (prevInpX != prevX)
+            int actualX = (int)Mathf.Sign(x);
+            if (prevInpX != actualX)
             {
-                prevInpX = prevX;
+                prevInpX = actualX;
                 SuonoCambioMovimento();
             }
         }
@@ -181,7 +181,7 @@ public class PlayerBehaviour : MonoBehaviour
                     {
                         // Always aims at the first enemy in the list. Shot returns false while the
                         // weapon's own rate cooldown is active, and in that case no heat is added.
-                        if (weapon.Shot(EnemiesIngaged[0].gameObject))
+                        if (weapon.Shot(EnemiesIngaged[0]))
                         {
                             EnemyBehaviour nemico = EnemiesIngaged[0].GetComponent<EnemyBehaviour>();
 
@@ -298,21 +298,21 @@ public class PlayerBehaviour : MonoBehaviour
             // Removals are collected and applied after the loop, because changing enemyBullets
             // during the foreach would throw.
             List<BulletBehaviour> toRemove = new List<BulletBehaviour>();
-            foreach (BulletBehaviour proietiile in enemyBullets)
+            foreach (BulletBehaviour proiettile in enemyBullets)
             {
-                if (proietiile != null)
+                if (proiettile != null)
                 {
-                    vocal.RadarGestor(false, proietiile.gameObject.transform.position, transform.position);
+                    vocal.RadarGestor(false, proiettile.gameObject.transform.position, transform.position);
 
                     // The dodge succeeds once the ship leaves the band xStartPos ± lockArea around
                     // the firing x. Null entries are kept in the list.
-                    if ((transform.position.x < proietiile.xStartPos - proietiile.lockArea) | (transform.position.x > proietiile.xStartPos + proietiile.lockArea))
+                    if ((transform.position.x < proiettile.xStartPos - proiettile.lockArea) | (transform.position.x > proiettile.xStartPos + proiettile.lockArea))
                     { 
                         Debug.LogWarning("COLPO NEMICO EVITATO");
-                        toRemove.Add(proietiile);
+                        toRemove.Add(proiettile);
                         // Releases the bullet's homing target, so the bullet flies on straight
                         // instead of following the ship.
-                        proietiile.BulletDeactivated();
+                        proiettile.BulletDeactivated();
                         //Vocal
                         vocal.PlayerVoice_ColpoNemicoSchivato();
                     }
@@ -374,8 +374,7 @@ public class PlayerBehaviour : MonoBehaviour
                         vocal.PlayerVoice_PlayerColpito(percentualeVita);
 
                         //Aggiorno ui della UIlife
-                        float tmpVberNave = Life;
-                        float calculatedLife = tmpVberNave / MaxLife;
+                        float calculatedLife = Life / MaxLife;
                         gameg.UpdateLifeUI(calculatedLife);
 
                         //Invio evento boom alla nave

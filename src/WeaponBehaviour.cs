@@ -28,16 +28,16 @@ public class WeaponBehaviour : MonoBehaviour
     /// </summary>
     public bool Shot()
     {
-        bool antib = false;
+        bool hasShot = false;
         // Strictly greater: with rateo 0.2 and the last shot at t=1.0, the next shot is allowed
         // only after t=1.2.
         if (prevShotTime + rateo < Time.time)
         {
-            antib = true;
+            hasShot = true;
 
             Vector3 posb = transform.forward * 2.0f + transform.position;
 
-            GameObject bullet = (GameObject)Instantiate(ShotPrefab, posb, Quaternion.identity);
+            GameObject bullet = Instantiate(ShotPrefab, posb, Quaternion.identity);
 
 
             if(isPlayer)
@@ -60,7 +60,7 @@ public class WeaponBehaviour : MonoBehaviour
             prevShotTime = Time.time;
 
         }
-        return antib;
+        return hasShot;
     }
 
     /// <summary>
@@ -69,14 +69,14 @@ public class WeaponBehaviour : MonoBehaviour
     /// </summary>
     public bool Shot(GameObject target)
     {
-        bool antib = false;
+        bool hasShot = false;
         if (prevShotTime + rateo < Time.time)
         {
-            antib = true;
+            hasShot = true;
 
             Vector3 posb = transform.forward * 2.0f + transform.position;
 
-            GameObject bullet = (GameObject)Instantiate(ShotPrefab, posb, Quaternion.identity);
+            GameObject bullet = Instantiate(ShotPrefab, posb, Quaternion.identity);
 
 
 
@@ -99,7 +99,7 @@ public class WeaponBehaviour : MonoBehaviour
             prevShotTime = Time.time;
 
         }
-        return antib;
+        return hasShot;
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ public class WeaponBehaviour : MonoBehaviour
 
             Vector3 posb = transform.forward * 2.0f + transform.position;
 
-            GameObject bullet = (GameObject)Instantiate(ShotPrefab, posb, Quaternion.identity);
+            GameObject bullet = Instantiate(ShotPrefab, posb, Quaternion.identity);
 
 
 
