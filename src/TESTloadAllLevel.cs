@@ -31,7 +31,7 @@ public class TESTloadAllLevel : MonoBehaviour {
                 //null sound test
                 for(int i = 0; i < 2; i++)
                 {
-                    AudioClip clip = LoadAudioClipResources("" + wave.wavetype + "_" + i, "Sounds/Frasi_gioco/"+i+"/WaveType/");
+                    AudioClip clip = LoadAudioClipResources(wave.wavetype + "_" + i, "Sounds/Frasi_gioco/"+i+"/WaveType/");
                     if(clip == null)
                     {
                         Debug.LogErrorFormat("ERROR: missing wave (id: {0}) introduction for {1} language (level: {2}-{3}, wave n°: {4})!", wave.wavetype, i == 0 ? Language.Inglese : Language.Italiano, level.id, level.names[0], wave.n);
@@ -77,7 +77,7 @@ public class TESTloadAllLevel : MonoBehaviour {
             XmlSerializer s = new XmlSerializer(typeof(LevelData));
             // Throws if the asset is missing; the catch logs the error and the fallback object is
             // returned.
-            string xmlstr = Resources.Load<TextAsset>("Xml/Levels/LevelsSG" + (ActualID)).text;
+            string xmlstr = Resources.Load<TextAsset>("Xml/Levels/LevelsSG" + ActualID).text;
             var reader = new StringReader(xmlstr);
             result = s.Deserialize(reader) as LevelData;
             reader.Close();
@@ -174,11 +174,11 @@ public class TESTloadAllLevel : MonoBehaviour {
                 EnemyBehaviour enemyBehaviour = new EnemyBehaviour();
 
                 //importo la clip audio presente in resources
-                AudioClip playerMoveSoundTmp = LoadAudioClipResources(ene.SoundMove, "Sounds/Movement/");
-                AudioClip playerChangeMoveSoundTmp = LoadAudioClipResources(ene.SoundChangeMove, "Sounds/Movement/");
-                AudioClip playerExplosionSoundTmp = LoadAudioClipResources(ene.SoundExplosion, "Sounds/Explosion/");
+                AudioClip enemyMoveSoundTmp = LoadAudioClipResources(ene.SoundMove, "Sounds/Movement/");
+                AudioClip enemyChangeMoveSoundTmp = LoadAudioClipResources(ene.SoundChangeMove, "Sounds/Movement/");
+                AudioClip enemyExplosionSoundTmp = LoadAudioClipResources(ene.SoundExplosion, "Sounds/Explosion/");
                 // Loads the explosion sound name from the Hit folder.
-                AudioClip playerHitSoudTmp = LoadAudioClipResources(ene.SoundExplosion, "Sounds/Hit/");
+                AudioClip enemyHitSoundTmp = LoadAudioClipResources(ene.SoundExplosion, "Sounds/Hit/");
 
                 //salvo in cs
 

@@ -485,11 +485,11 @@ public class VocalGestorGame : MonoBehaviour
         // The name must match the resource name exactly, e.g. "Number5_" plus the language. No
         // match returns null, and in a sequence a null entry would stall the chain.
         name = "Number" + name + "_" + language;
-        foreach(AudioClip i in numeri)
+        foreach(AudioClip clip in numeri)
         {
-            if(i.name == name)
+            if(clip.name == name)
             {
-                ac = i;
+                ac = clip;
                 break;
             }
         }
@@ -549,9 +549,9 @@ public class VocalGestorGame : MonoBehaviour
                         // From 10000 to 19999 the two leading digits are spoken as one clip
                         // followed by "Mila". Example: 15300 gives "15", "Mila" and leaves 300.
                         if(str[0] == '1'){ //Se il numero è compreso tra 1!0.000 e 19.999
-                            acs.Add(getNumberClip(str[0].ToString() + str[1].ToString() + string.Empty));
+                            acs.Add(getNumberClip(str[0].ToString() + str[1].ToString()));
                             //Prendo il primo numero, lo moltiplico per 1 e poi,
-                            n-=(int)(int.Parse(str[0].ToString() + str[1].ToString() + string.Empty)*Mathf.Pow(10f,strLen-2)); //la sottraggo alla variabile 'n' per la risoluzione ricorsiva.
+                            n-=(int)(int.Parse(str[0].ToString() + str[1].ToString())*Mathf.Pow(10f,strLen-2)); //la sottraggo alla variabile 'n' per la risoluzione ricorsiva.
                             acs.Add(getNumberClip("Mila"));
                         }else{
                             acs.Add(getNumberClip(str[0] + "0")); //Altrimenti il numero è compreso tra 20.000 e 29.999
@@ -624,12 +624,12 @@ public class VocalGestorGame : MonoBehaviour
         return acs;
     }
 
-    public void RadarGestor(bool isfirts,Vector3 actualP, Vector3 finalP)
+    public void RadarGestor(bool isFirst,Vector3 actualP, Vector3 finalP)
     {
         //Qui calcoliamo la distanza tra il player e il nemico
         float actualD = Vector3.Distance(actualP,finalP);
         //se il bool è controllato come falso (la prima volta solo all'atto del click), l'audio sarà diverso
-        if(!isfirts)
+        if(!isFirst)
         {
             // Plays a blip only when the target is at least 20% closer than the last threshold.
             // The threshold then drops by another 20%. Example: first distance 100 sets prevD to

@@ -74,8 +74,8 @@ public class VocalGestorMainMenu : MonoBehaviour
 
     PathClass path = new PathClass();//gestore dei path
     //Property per scegliere la lingua del device
-    string device { get { return SpaceEncounter_global .getDeviceToString(); } }
-    string language { get { return SpaceEncounter_global .getLanguageToString(); } }
+    string device { get { return SpaceEncounter_global.getDeviceToString(); } }
+    string language { get { return SpaceEncounter_global.getLanguageToString(); } }
 
     /// <summary>
     /// Metodo chiamato all'avvio del componente, inizializza e carica tutte le clips utilizzate per le voci

@@ -78,8 +78,7 @@ public enum Language : byte{
 /// le copie successive del componente vengono distrutte.
 /// </summary>
 /// <typeparam name="T"></typeparam>
-public class DestroyableSingleton<T> : ASingleton<T
-> where T : MonoBehaviour
+public class DestroyableSingleton<T> : ASingleton<T> where T : MonoBehaviour
 {
     void Awake()
     {

@@ -59,7 +59,7 @@ namespace bralevia.AudioGame.Data
                 if (AudioPhraseData.IsPriorityOutOfRange(value)) {
                     // Same clamping rule as AudioPhraseData.Priority: values above the maximum
                     // become 100 and values below the range become 0.
-                    priority = value > AudioPhraseData.MaxPriority ? AudioPhraseData.MaxPriority : 0f;
+                    priority = value > AudioPhraseData.MaxPriority ? AudioPhraseData.MaxPriority : AudioPhraseData.minPriority;
                 }
                 else {
                     priority = value;
