@@ -114,15 +114,15 @@ public class MenuGestor : MonoBehaviour {
               // last two characters gives the parent id. On the root id "-" the loop copies
               // nothing and the search falls back to the main menu.
               char[] id = actualMenu.id.ToCharArray();
-              string idStringhed = string.Empty;
+              string parentId = string.Empty;
 
               for(int i = 0; i < id.Length - 2; i++) {
-                idStringhed += id[i];
+                parentId += id[i];
               }
 
               vocal.ClearComplexAudioClips();
 
-              actualMenu = MenuFinder(idStringhed, MainMenuData);
+              actualMenu = MenuFinder(parentId, MainMenuData);
               OnEnterMenuOption(actualMenu);
 
               Debug.LogFormat("Sei tornato indietro al menu (id): {0}, (state): {1}.", actualMenu.id, actualMenu.name);
